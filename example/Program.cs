@@ -17,18 +17,18 @@ public static class Program
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
-            int count = words.Length > 2 ? int.Parse(words[2]) : 1;
+            int count = int.TryParse(words.ElementAtOrDefault(words[0] == "frames" ? 1 : 2), out int n) ? n : 1;
             switch (words[0])
             {
                 case "frames":
-                    for (int i = 0; i < int.Parse(words[1]) && !Engine.Quitted; i++) Engine.Frame(FrameLength);
+                    for (int i = 0; i < count && !Engine.Quitted; i++) Engine.Frame(FrameLength);
                     break;
-                case "key" when Enum.TryParse(words[1], out KeyCode key):
+                case "key" when Enum.TryParse(words.ElementAtOrDefault(1), out KeyCode key):
                     for (int i = 0; i < count && !Engine.Quitted; i++) Engine.Frame(FrameLength, key, i == 0);
                     break;
                 case "click":
-                    var button = Find<Button>(words[1]);
-                    if (button == null) { Console.WriteLine("no button " + words[1]); break; }
+                    var button = Find<Button>(words.ElementAtOrDefault(1));
+                    if (button == null) { Console.WriteLine("no button " + words.ElementAtOrDefault(1)); break; }
                     string scene = Engine.Scene;
                     button.onClick.Invoke();
                     Engine.Frame(FrameLength);
@@ -36,8 +36,8 @@ public static class Program
                     if (Engine.Scene != scene && !Engine.Quitted) Engine.Frame(FrameLength);
                     break;
                 case "point":
-                    var item = Find<Item>(words[1]);
-                    if (item == null) { Console.WriteLine("no row " + words[1]); break; }
+                    var item = Find<Item>(words.ElementAtOrDefault(1));
+                    if (item == null) { Console.WriteLine("no row " + words.ElementAtOrDefault(1)); break; }
                     Manager<StateManager>.Instance.SetInfoText(item);
                     break;
                 case "look":
