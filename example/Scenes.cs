@@ -34,14 +34,16 @@ public static class Scenes
         return go;
     }
 
-    static void Set(object target, string field, object value)
+    // A serialized field, private ones and those of base classes included.
+    static FieldInfo Field(object target, string name)
     {
         for (Type t = target.GetType(); ; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
+            if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f)
+                return f;
     }
+
+    static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
+    static T Get<T>(object target, string field) => (T)Field(target, field).GetValue(target);
 
     // Fills each UI field left empty with a new child named after the field; damaged-part images start hidden.
     static void Fill(Component c)
@@ -49,17 +51,18 @@ public static class Scenes
         for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) is UnityEngine.Object o && o) continue;
-                GameObject go = null;
-                if (f.FieldType == typeof(Text) || f.FieldType == typeof(Image) || f.FieldType == typeof(Button) || f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform))
-                    go = Make(f.Name, c.transform);
-                if (f.FieldType == typeof(Text)) f.SetValue(c, go.AddComponent<Text>());
-                else if (f.FieldType == typeof(Button)) f.SetValue(c, go.AddComponent<Button>());
-                else if (f.FieldType == typeof(Transform)) f.SetValue(c, go.transform);
-                else if (go != null)
+                Type type = f.FieldType;
+                if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) is UnityEngine.Object o && o
+                    || !(type == typeof(Text) || type == typeof(Image) || type == typeof(Button) || type == typeof(GameObject) || type == typeof(Transform)))
+                    continue;
+                GameObject go = Make(f.Name, c.transform);
+                if (type == typeof(Text)) f.SetValue(c, go.AddComponent<Text>());
+                else if (type == typeof(Button)) f.SetValue(c, go.AddComponent<Button>());
+                else if (type == typeof(Transform)) f.SetValue(c, go.transform);
+                else
                 {
                     Image image = go.AddComponent<Image>();
-                    f.SetValue(c, f.FieldType == typeof(Image) ? image : go);
+                    f.SetValue(c, type == typeof(Image) ? image : go);
                     go.SetActive(!f.Name.EndsWith("_Damage"));
                 }
             }
@@ -132,8 +135,6 @@ public static class Scenes
         Set(map, "bodyShop", bodyShop.transform);
         Set(map, "player", ship.transform);
     }
-
-    static T Get<T>(Component c, string field) => (T)c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c);
 
     static void BodyShop()
     {
