@@ -84,9 +84,9 @@ public static class Scenes
 
     static void Lobby()
     {
-        Sound();
         var lobby = Make("LobbyController").AddComponent<LobbyController>();
         MakeButton("Start", lobby.StartButtonClick);
+        Sound();
     }
 
     static void Voyage()

@@ -95,7 +95,7 @@ public class ItemController : MonoBehaviour
             {
                 Destroy(gameObject);
             }
-            transform.position = new Vector3(transform.position.x + Mathf.Sin(player.transform.rotation.z) * speed, transform.position.y - Mathf.Cos(player.transform.rotation.z) * speed);
+            transform.position = new Vector3(transform.position.x + Mathf.Sin(player.transform.eulerAngles.z * Mathf.Deg2Rad) * speed, transform.position.y - Mathf.Cos(player.transform.eulerAngles.z * Mathf.Deg2Rad) * speed);
 
             if (Input.GetKeyDown(KeyCode.Space))
             {
@@ -118,6 +118,7 @@ public class ItemController : MonoBehaviour
                 {
                     playerAnimator.SetBool("Run", true);
                     boosterTimer += Time.deltaTime;
+                    speed = 0.15f;
 
                     if (boosterTimer >= boosterTimeMax)
                     {
@@ -126,7 +127,6 @@ public class ItemController : MonoBehaviour
                         booster = false;
                         speed = 0.1f;
                     }
-                    speed = 0.15f;
                 }
                 if (PlayerPrefs.GetInt("FlyingFish(Clone)") + PlayerPrefs.GetInt("Whale(Clone)") > 0)
                 {

@@ -12,12 +12,12 @@ public class SoundManager : MonoBehaviour
         {
             instance = this;
         }
+        myAudio = gameObject.GetComponent<AudioSource>();
     }
 
     // Start is called before the first frame update
     void Start()
     {
-        myAudio = gameObject.GetComponent<AudioSource>();
     }
 
     public void PlaySound()

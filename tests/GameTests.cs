@@ -88,6 +88,13 @@ public class GameTests
         clones[0].transform.position = new Vector3(0, -6.05f);
         Frames(1);
         Assert.DoesNotContain(clones[0], Engine.Objects);
+
+        Frames(80, KeyCode.LeftArrow);
+        float heading = 2 * MathF.Asin(Find("Ship").transform.rotation.z);
+        GameObject item = Spawn("Oar", new Vector3(0, 5));
+        Frames(1);
+        Assert.Equal(0.1f * MathF.Sin(heading), item.transform.position.x, 3);
+        Assert.Equal(5 - 0.1f * MathF.Cos(heading), item.transform.position.y, 3);
     }
 
     [Fact]
@@ -151,6 +158,9 @@ public class GameTests
         Assert.Equal(y - 0.1f - 4 * 0.15f, item.transform.position.y, 3);
         Frames(40);
         Assert.False(Find("Ship").GetComponent<Animator>().GetBool("Run"));
+        y = item.transform.position.y;
+        Frames(1);
+        Assert.Equal(y - 0.1f, item.transform.position.y, 3);
 
         Touch("Whale");
         float shop = Y("BodyShop");
@@ -265,6 +275,9 @@ public class GameTests
         Assert.Equal("돛이 없을 때 비상으로 사용가능하고 돛과 노 모두 파손되면 게임오버", TextOf("InfoText"));
         Click("Back");
         Assert.Equal("InGameBodyShop", Engine.Scene);
+        Click("Store");
+        Frames(1);
+        Assert.Equal("126 골드", TextOf("GoldText"));
     }
 
     [Fact]

@@ -134,6 +134,7 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Quaternion rotation = new Quaternion(0, 0, 0, 1);
+        public Vector3 eulerAngles => new Vector3(0, 0, angle * 180f / (float)Math.PI);
         float angle;
         public Transform parent { get; internal set; }
         internal List<Transform> children = new List<Transform>();

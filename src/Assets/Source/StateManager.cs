@@ -28,7 +28,10 @@ public class StateManager : Manager<StateManager>
 
     private void Awake()
     {
-        PlayerPrefs.SetInt("Gold", 100);
+        if (!PlayerPrefs.HasKey("Gold"))
+        {
+            PlayerPrefs.SetInt("Gold", 100);
+        }
     }
 
     private void Start()
