@@ -134,7 +134,7 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Quaternion rotation = new Quaternion(0, 0, 0, 1);
-        public Vector3 eulerAngles => new Vector3(0, 0, angle * 180f / (float)Math.PI);
+        public Vector3 eulerAngles => new Vector3(0, 0, angle / Mathf.Deg2Rad);
         float angle;
         public Transform parent { get; internal set; }
         internal List<Transform> children = new List<Transform>();
@@ -154,7 +154,7 @@ namespace UnityEngine
         // Turns about z only: the game is flat.
         public void Rotate(Vector3 axis, float degrees)
         {
-            angle += axis.z * degrees * (float)Math.PI / 180f;
+            angle += axis.z * degrees * Mathf.Deg2Rad;
             rotation = new Quaternion(0, 0, (float)Math.Sin(angle / 2), (float)Math.Cos(angle / 2));
         }
     }
