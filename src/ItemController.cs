@@ -25,7 +25,7 @@ public class ItemController : MonoBehaviour
 
     //상태
     private int oarState = 0;
-    private int shipHandleState = 0;
+    private int sailState = 0;
 
     //충돌
     private void OnTriggerEnter2D(Collider2D collision)
@@ -50,21 +50,21 @@ public class ItemController : MonoBehaviour
 
             if (this.transform.name == "Mermaid(Clone)")
             {
-                int getItem = PlayerPrefs.GetInt("MentalHp");
-                getItem = getItem + 10;
-                PlayerPrefs.SetInt("MentalHp", getItem);
+                int mentalHp = PlayerPrefs.GetInt("MentalHp");
+                mentalHp = mentalHp + 10;
+                PlayerPrefs.SetInt("MentalHp", mentalHp);
             }
             if (this.transform.name == "Ghost(Clone)")
             {
-                int getItem = PlayerPrefs.GetInt("MentalHp");
-                getItem = getItem - 15;
-                PlayerPrefs.SetInt("MentalHp", getItem);
+                int mentalHp = PlayerPrefs.GetInt("MentalHp");
+                mentalHp = mentalHp - 15;
+                PlayerPrefs.SetInt("MentalHp", mentalHp);
             }
             if (this.transform.name == "Rack1(Clone)" || this.transform.name == "Rack2(Clone)")
             {
-                int getItem = PlayerPrefs.GetInt("MentalHp");
-                getItem = getItem - 5;
-                PlayerPrefs.SetInt("MentalHp", getItem);
+                int mentalHp = PlayerPrefs.GetInt("MentalHp");
+                mentalHp = mentalHp - 5;
+                PlayerPrefs.SetInt("MentalHp", mentalHp);
             }
 
             if (this.transform.name == "Kit(Clone)")
@@ -135,9 +135,9 @@ public class ItemController : MonoBehaviour
                 }
             }
             oarState = PlayerPrefs.GetInt("Shark(Clone)");
-            shipHandleState = PlayerPrefs.GetInt("FlyingFish(Clone)") + PlayerPrefs.GetInt("Whale(Clone)");
+            sailState = PlayerPrefs.GetInt("FlyingFish(Clone)") + PlayerPrefs.GetInt("Whale(Clone)");
 
-            if (oarState >= 1 && shipHandleState >= 1)
+            if (oarState >= 1 && sailState >= 1)
             {
                 play = false;
             }
